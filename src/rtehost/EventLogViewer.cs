@@ -99,6 +99,7 @@ namespace rtehost
 
             pShowEventsCheckbox.CheckedChanged += new EventHandler(HandleShowEventsCheckBoxCheckedChanged);
             pClearItemsButton.Click += new EventHandler(HandleButtonClearClick);
+            pEventLevelComboBox.SelectedIndexChanged += new EventHandler(HandleEventLevelComboBoxSelectedIndexChanged);
 
             // Both left-docked widgets share the left edge in add order. Changing the order swaps
             // their positions.
@@ -354,6 +355,11 @@ namespace rtehost
         private void HandleButtonClearClick(Object sender, EventArgs args)
         {
             lvwEntries.Items.Clear();
+        }
+
+        private void HandleEventLevelComboBoxSelectedIndexChanged(Object sender, EventArgs args)
+        {
+            Level = (EventLogLevel)pEventLevelComboBox.SelectedItem;
         }
 
         private void HandleShowEventsCheckBoxCheckedChanged(Object sender, EventArgs args)

@@ -1,0 +1,7 @@
+namespace ADL.Diagnostics
+{
+	public interface IEventLogEventSink
+	{
+		void NotifyEventRaised(EventLogEventData data);
+	}
+}

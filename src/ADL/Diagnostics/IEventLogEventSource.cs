@@ -1,0 +1,7 @@
+namespace ADL.Diagnostics
+{
+	public interface IEventLogEventSource
+	{
+		string DisplayName { get; }
+	}
+}
