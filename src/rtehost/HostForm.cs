@@ -159,7 +159,6 @@ namespace rtehost
 			this.tscMain.RightToolStripPanelVisible = false;
 			this.tscMain.Size = new System.Drawing.Size(1095, 666);
 			this.tscMain.TabIndex = 2;
-			this.tscMain.TopToolStripPanel.Controls.Add(this.menuStrip1);
 			this.tscMain.TopToolStripPanel.Controls.Add(this.tlsMain);
 			// 
 			// splMain
@@ -184,7 +183,7 @@ namespace rtehost
             this.tsbContinue,
             this.toolStripSeparator3,
             this.tsbPrevious});
-			this.tlsMain.Location = new System.Drawing.Point(0, 25);
+			this.tlsMain.Location = new System.Drawing.Point(0, 0);
 			this.tlsMain.Name = "tlsMain";
 			this.tlsMain.Padding = new System.Windows.Forms.Padding(0, 0, 10, 0);
 			this.tlsMain.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
@@ -252,7 +251,7 @@ namespace rtehost
 			// 
 			// menuStrip1
 			// 
-			this.menuStrip1.Dock = System.Windows.Forms.DockStyle.None;
+			this.menuStrip1.Dock = System.Windows.Forms.DockStyle.Top;
 			this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuFile,
             this.toolsToolStripMenuItem,
@@ -359,6 +358,7 @@ namespace rtehost
 			this.tstLearnerName.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 			this.tstLearnerName.Name = "tstLearnerName";
 			this.tstLearnerName.Size = new System.Drawing.Size(100, 21);
+			this.tstLearnerName.TextBox.MinimumSize = new System.Drawing.Size(100, 0);
 			this.tstLearnerName.ToolTipText = "Learner Name";
 			this.tstLearnerName.TextChanged += new System.EventHandler(this.tstLearnerName_TextChanged);
 			// 
@@ -382,6 +382,7 @@ namespace rtehost
 			this.ClientSize = new System.Drawing.Size(1095, 689);
 			this.Controls.Add(this.tscMain);
 			this.Controls.Add(this.statusStrip);
+			this.Controls.Add(this.menuStrip1);
 			this.MainMenuStrip = this.menuStrip1;
 			this.Margin = new System.Windows.Forms.Padding(4);
 			this.Name = "HostForm";
