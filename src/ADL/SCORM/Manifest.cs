@@ -153,10 +153,11 @@ namespace ADL.SCORM
 		// Function: GetLaunchLocation
 		//
 		// Purpose: 
-		//	Resolves the href of the item's resource against the xml:base of the manifest,
-		// the resources and the resource, and the manifest's folder, then adds the item's
-		// parameters: a leading "#" is used only when the location has no fragment yet, and
-		// otherwise they are joined to the query with "?" or "&".
+		//	Resolves the path of the item's resource's href against the xml:base of the
+		// manifest, the resources and the resource, and the manifest's folder, keeping the
+		// href's query and fragment, then adds the item's parameters: a leading "#" is used
+		// only when the location has no fragment yet, and otherwise they are joined to the
+		// query with "?" or "&".
 		//********************************************************************************
 		private string GetLaunchLocation(XmlElement item)
 		{
@@ -188,20 +189,30 @@ namespace ADL.SCORM
 				return null;
 			}
 
-			string location = new Uri(ResolveBase(this.pResourcesBase, resource), resource.GetAttribute("href")).AbsoluteUri;
+			string href = resource.GetAttribute("href");
+			int split = href.IndexOfAny(new char[] { '?', '#' });
+			if (split < 0)
+			{
+				split = href.Length;
+			}
+
+			string location = new Uri(ResolveBase(this.pResourcesBase, resource), href.Substring(0, split)).AbsoluteUri + href.Substring(split);
 			string parameters = item.GetAttribute("parameters");
+			int hash = location.IndexOf('#');
+			string fragment = hash < 0 ? string.Empty : location.Substring(hash);
+			location = location.Substring(0, location.Length - fragment.Length);
 
 			if (parameters.Length == 0)
 			{
-				return location;
+				return location + fragment;
 			}
 
 			if (parameters[0] == '#')
 			{
-				return location.Contains("#") ? location : location + parameters;
+				return location + (fragment.Length > 0 ? fragment : parameters);
 			}
 
-			return location + (location.Contains("?") ? "&" : "?") + parameters.TrimStart('?', '&');
+			return location + (location.Contains("?") ? "&" : "?") + parameters.TrimStart('?', '&') + fragment;
 		}
 
 		private static Uri ResolveBase(Uri baseUri, XmlElement element)
