@@ -768,9 +768,9 @@ namespace rtehost
 			if(this.rteHost.IsDomLoaded)
 				this.tvwOutline.SetActiveActivity(this.rteHost.CurrentActivity);
 
-			// The data viewer is refreshed only while it is visible. A hidden viewer keeps its old
-			// contents until it is shown again.
-			if (this.pCourseDataViewer.Visible)
+			// The data viewer is refreshed only while it is visible and an activity is current. A
+			// hidden viewer keeps its old contents until it is shown again.
+			if (this.pCourseDataViewer.Visible && this.rteHost.CurrentActivity != null)
 				this.pCourseDataViewer.Update(this.rteHost.CurrentActivity.Identifier);
 		}//end rteHost_ContentLoadingComplete
 

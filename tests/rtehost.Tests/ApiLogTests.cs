@@ -16,7 +16,7 @@ namespace rtehost.Tests
 		{
 			using (Host host = new Host())
 			{
-				((ToolStripMenuItem)((ToolStripMenuItem)host.Item("menuStrip1", "toolsToolStripMenuItem")).DropDownItems["mnuApiLog"]).PerformClick();
+				host.Tools("mnuApiLog");
 				Form log = null;
 				foreach (Form form in Application.OpenForms)
 				{

@@ -28,7 +28,9 @@ namespace rtehost.Tests
 				Assert.Null(CourseDataManager.GetRuntimeData(host.Rte.CourseDataManager, sco1));
 
 				Assert.Equal("true", api.Commit(""));
-				RuntimeDataModel committed = (RuntimeDataModel)CourseDataManager.GetRuntimeData(host.Rte.CourseDataManager, sco1);
+				host.Tools("mnuData");
+				Form viewer = Application.OpenForms["CourseDataViewer"];
+				RuntimeDataModel committed = (RuntimeDataModel)((PropertyGrid)viewer.Controls.Find("prtData", true)[0]).SelectedObject;
 				Assert.Equal("completed", committed.CompletionStatus);
 				Assert.Equal("0.8", committed.ScoreScaled);
 

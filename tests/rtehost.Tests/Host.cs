@@ -67,6 +67,14 @@ namespace rtehost.Tests
 			return ((ToolStrip)this.Find(strip)).Items[name];
 		}
 
+		/// <summary>
+		/// Clicks an item of the Tools menu.
+		/// </summary>
+		public void Tools(string name)
+		{
+			((ToolStripMenuItem)this.Item("menuStrip1", "toolsToolStripMenuItem")).DropDownItems[name].PerformClick();
+		}
+
 		public ToolStripItem Button(string name)
 		{
 			return this.Item("tlsMain", name);

@@ -22,7 +22,7 @@ namespace rtehost.Tests
 			Assert.Same(organization.Children[0], sco2.Parent);
 			Assert.Null(manifest.GetDecendantActivityByID("RES1"));
 			Assert.True(organization.Sequencing.ControlMode.Flow);
-			Assert.Null(organization.Sequencing.DeliveryControls);
+			Assert.True(organization.Sequencing.DeliveryControls.Tracked);
 			Assert.Null(sco2.Sequencing);
 			Assert.EndsWith("/data/course/sco2.html", ((Item)sco2).LaunchLocation);
 		}

@@ -45,6 +45,7 @@ namespace rtehost.Tests
 		{
 			using (Host host = new Host())
 			{
+				host.Tools("mnuData");
 				host.Rte.OpenImsManifest(Host.CourseWithControlMode("<imsss:controlMode flow=\"false\"/>"));
 
 				Assert.Null(host.Current);

@@ -15,10 +15,9 @@ namespace ADL.SCORM.RTE.UI
 			this.lvwMessages.Dock = DockStyle.Fill;
 			this.lvwMessages.View = View.Details;
 			this.lvwMessages.FullRowSelect = true;
-			this.lvwMessages.Columns.Add("Time", 150);
+			this.lvwMessages.Columns.Add("Time", 90);
 			this.lvwMessages.Columns.Add("Message", 500);
 			this.Controls.Add(this.lvwMessages);
-			this.Size = new System.Drawing.Size(680, 300);
 		}
 
 		public void SetMessageCollection(SequencingMessageCollection collection)
