@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using ADL.SCORM.RTE;
 using ADL.SCORM.RTE.UI;
-using rtehost;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]

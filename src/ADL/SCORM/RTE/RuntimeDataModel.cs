@@ -12,13 +12,13 @@ namespace ADL.SCORM.RTE
 	/// </summary>
 	public class RuntimeDataModel : IRuntimeDataModel
 	{
-		public const int NoError = 0;
-		public const int UndefinedElement = 401;
-		public const int ValueNotInitialized = 403;
-		public const int ReadOnlyElement = 404;
-		public const int WriteOnlyElement = 405;
-		public const int TypeMismatch = 406;
-		public const int ValueOutOfRange = 407;
+		private const int NoError = 0;
+		private const int UndefinedElement = 401;
+		private const int ValueNotInitialized = 403;
+		private const int ReadOnlyElement = 404;
+		private const int WriteOnlyElement = 405;
+		private const int TypeMismatch = 406;
+		private const int ValueOutOfRange = 407;
 
 		private const string ReadOnly = "RO";
 		private const string WriteOnly = "WO";
