@@ -17,14 +17,7 @@ namespace rtehost.Tests
 			using (Host host = new Host())
 			{
 				host.Tools("mnuApiLog");
-				Form log = null;
-				foreach (Form form in Application.OpenForms)
-				{
-					if (form is ApiLog && form.Visible)
-					{
-						log = form;
-					}
-				}
+				Form log = host.Owned<ApiLog>();
 
 				Control viewer = log.Controls.Find("eventLogViewer1", false)[0];
 				ComboBox level = Find<ComboBox>(viewer);

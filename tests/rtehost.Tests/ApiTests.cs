@@ -29,7 +29,7 @@ namespace rtehost.Tests
 
 				Assert.Equal("true", api.Commit(""));
 				host.Tools("mnuData");
-				Form viewer = Application.OpenForms["CourseDataViewer"];
+				Form viewer = host.Owned<ADL.SCORM.RTE.UI.CourseDataViewer>();
 				RuntimeDataModel committed = (RuntimeDataModel)((PropertyGrid)viewer.Controls.Find("prtData", true)[0]).SelectedObject;
 				Assert.Equal("completed", committed.CompletionStatus);
 				Assert.Equal("0.8", committed.ScoreScaled);

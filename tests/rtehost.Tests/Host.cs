@@ -74,6 +74,22 @@ namespace rtehost.Tests
 			((ToolStripMenuItem)this.Item("menuStrip1", "toolsToolStripMenuItem")).DropDownItems[name].PerformClick();
 		}
 
+		/// <summary>
+		/// The window of the given type that this form shows as its owner.
+		/// </summary>
+		public T Owned<T>() where T : Form
+		{
+			foreach (Form form in this.Form.OwnedForms)
+			{
+				if (form is T)
+				{
+					return (T)form;
+				}
+			}
+
+			return null;
+		}
+
 		public ToolStripItem Button(string name)
 		{
 			return this.Item("tlsMain", name);
