@@ -18,6 +18,7 @@ namespace ADL.SCORM.RTE.UI
 			this.lvwMessages.Columns.Add("Time", 90);
 			this.lvwMessages.Columns.Add("Message", 500);
 			this.Controls.Add(this.lvwMessages);
+			this.Size = new System.Drawing.Size(620, 300);
 		}
 
 		public void SetMessageCollection(SequencingMessageCollection collection)
