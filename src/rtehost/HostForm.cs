@@ -931,6 +931,7 @@ namespace rtehost
 	
 			// The preference form is modal, and a new one is created on each click.
 			pref.ShowDialog(this);
+			pref.Dispose();
 		}
 
 		//********************************************************************************
@@ -1003,6 +1004,7 @@ namespace rtehost
 		{
 			AboutForm aboutForm = new AboutForm();
 			aboutForm.ShowDialog();
+			aboutForm.Dispose();
 		}
 
 		public event EventHandler<LearnerDetailsChangedEventArgs> LearnerDetailsChanged;

@@ -34,6 +34,15 @@ namespace rtehost.Tests
 				Assert.Equal("completed", committed.CompletionStatus);
 				Assert.Equal("0.8", committed.ScoreScaled);
 
+				ComboBox activities = (ComboBox)viewer.Controls.Find("cmbActivities", true)[0];
+				activities.SelectedItem = "ORG";
+				activities.SelectedItem = "CLUSTER";
+				Assert.NotNull(Shown(viewer, "prtControlMode"));
+				Assert.Null(Shown(viewer, "prtDelivery"));
+				activities.SelectedItem = "SCO1";
+				Assert.Null(Shown(viewer, "prtblah"));
+				Assert.Null(Shown(viewer, "prtControlMode"));
+
 				Assert.Equal("true", api.Terminate(""));
 				Assert.Equal("Terminated", host.ApiState);
 				Assert.False(CourseDataManager.GetActivityStateData(host.Rte.CourseDataManager, sco1).IsActive);
@@ -156,6 +165,11 @@ namespace rtehost.Tests
 			Assert.Equal("{lang=en}Pat Smith", tagged.ToString());
 			Assert.Equal("{lang=}x", new LocalizedString("{lang=}x").NonLocalizedString);
 			Assert.Equal("Pat", new LocalizedString("Pat").NonLocalizedString);
+		}
+
+		private static object Shown(Form viewer, string grid)
+		{
+			return ((PropertyGrid)viewer.Controls.Find(grid, true)[0]).SelectedObject;
 		}
 
 		private static void Expect(ScormApi api, string errorCode, string result)

@@ -440,8 +440,11 @@ namespace ADL.SCORM.RTE.UI
 
 			Sequencing sequencing = activity.Sequencing;
 
-			// Grids for sequencing, control mode and delivery are only assigned, never cleared, so
-			// an activity without them keeps showing the previous activity's values.
+			// Grids for sequencing, control mode and delivery are cleared first, so an activity
+			// without them shows empty grids, not the previous activity's values.
+			prtblah.SelectedObject = null;
+			prtControlMode.SelectedObject = null;
+			prtDelivery.SelectedObject = null;
 			if (sequencing != null) 
 			{
 				prtblah.SelectedObject = sequencing;
