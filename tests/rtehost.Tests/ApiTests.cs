@@ -30,7 +30,7 @@ namespace rtehost.Tests
 				Assert.Equal("true", api.Commit(""));
 				host.Tools("mnuData");
 				Form viewer = host.Owned<ADL.SCORM.RTE.UI.CourseDataViewer>();
-				RuntimeDataModel committed = (RuntimeDataModel)((PropertyGrid)viewer.Controls.Find("prtData", true)[0]).SelectedObject;
+				RuntimeDataModel committed = (RuntimeDataModel)Shown(viewer, "prtData");
 				Assert.Equal("completed", committed.CompletionStatus);
 				Assert.Equal("0.8", committed.ScoreScaled);
 
