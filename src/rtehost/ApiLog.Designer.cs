@@ -20,7 +20,7 @@ namespace rtehost
     private void InitializeComponent()
     {
       this.eventLogViewer1 = new EventLogViewer();
-      this.button1 = new Button();
+      this.btnClose = new Button();
       this.SuspendLayout();
       // 
       // eventLogViewer1
@@ -32,21 +32,21 @@ namespace rtehost
       this.eventLogViewer1.Size = new System.Drawing.Size(437, 264);
       this.eventLogViewer1.TabIndex = 0;
 			// 
-			// button1
+			// btnClose
 			// 
-			this.button1.Location = new System.Drawing.Point(243, 0);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(75, 36);
-			this.button1.TabIndex = 1;
-			this.button1.Text = "Close";
-			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnClose.Location = new System.Drawing.Point(243, 0);
+			this.btnClose.Name = "btnClose";
+			this.btnClose.Size = new System.Drawing.Size(75, 36);
+			this.btnClose.TabIndex = 1;
+			this.btnClose.Text = "Close";
+			this.btnClose.UseVisualStyleBackColor = true;
+			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
       // 
       // ApiLog
       // 
 			this.ClientSize = new System.Drawing.Size(437, 264);
 			this.ControlBox = false;
-			this.Controls.Add(this.button1);
+			this.Controls.Add(this.btnClose);
 			this.Controls.Add(this.eventLogViewer1);
 			this.Name = "ApiLog";
 			this.ShowIcon = false;
@@ -57,9 +57,9 @@ namespace rtehost
     #endregion
 
     private EventLogViewer eventLogViewer1;
-    private Button button1;
+    private Button btnClose;
 
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnClose_Click(object sender, System.EventArgs e)
 		{
 			Hide();
 		}

@@ -48,7 +48,7 @@ namespace rtehost.Tests
 					level.SelectedItem = EventLogLevel.Off;
 				}
 
-				((Button)log.Controls.Find("button1", false)[0]).PerformClick();
+				((Button)log.Controls.Find("btnClose", false)[0]).PerformClick();
 				Assert.False(log.Visible);
 			}
 		}

@@ -40,7 +40,7 @@ namespace rtehost.Tests
 				Assert.NotNull(Shown(viewer, "prtControlMode"));
 				Assert.Null(Shown(viewer, "prtDelivery"));
 				activities.SelectedItem = "SCO1";
-				Assert.Null(Shown(viewer, "prtblah"));
+				Assert.Null(Shown(viewer, "prtSequencing"));
 				Assert.Null(Shown(viewer, "prtControlMode"));
 
 				Assert.Equal("true", api.Terminate(""));

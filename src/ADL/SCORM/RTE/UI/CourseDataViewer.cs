@@ -11,9 +11,9 @@ namespace ADL.SCORM.RTE.UI
 	public class CourseDataViewer : Form
 	{
 		private IContainer components;
-		private System.Windows.Forms.Panel panel1;
+		private System.Windows.Forms.Panel pnlTop;
 		private System.Windows.Forms.ComboBox cmbActivities;
-		private System.Windows.Forms.Label label1;
+		private System.Windows.Forms.Label lblActivities;
 		private System.Windows.Forms.TabControl tabContainer;
 		private System.Windows.Forms.TabPage tabCourseData;
 		private System.Windows.Forms.GroupBox grpRuntime;
@@ -24,24 +24,24 @@ namespace ADL.SCORM.RTE.UI
 		private System.Windows.Forms.PropertyGrid prtActivityState;
 		private System.Windows.Forms.TabPage tabContentPackage;
 		private System.Windows.Forms.GroupBox grpManifest;
-		private System.Windows.Forms.PropertyGrid prtblah;
+		private System.Windows.Forms.PropertyGrid prtSequencing;
 		private System.Windows.Forms.PropertyGrid prtDelivery;
 		private System.Windows.Forms.PropertyGrid prtControlMode;
-		private System.Windows.Forms.Button button1;
+		private System.Windows.Forms.Button btnClose;
 		private System.Windows.Forms.TabControl runtimeDataTabs;
 		private System.Windows.Forms.TabPage tabStored;
-		private System.Windows.Forms.TabPage tabCommited;
+		private System.Windows.Forms.TabPage tabAttempt;
 		private System.Windows.Forms.PropertyGrid prtData;
-		private System.Windows.Forms.PropertyGrid propertyGrid1;
+		private System.Windows.Forms.PropertyGrid prtAttemptData;
 		private ISCORMEnvironmentHost					 pHost;
 		private bool													 pInUpdate = false;
 		protected override void Dispose(bool disposing) 	{ if (disposing) { if (components != null) { components.Dispose(); } } base.Dispose(disposing); }
 		private void InitializeComponent()
 		{
-			this.panel1 = new System.Windows.Forms.Panel();
-			this.button1 = new System.Windows.Forms.Button();
+			this.pnlTop = new System.Windows.Forms.Panel();
+			this.btnClose = new System.Windows.Forms.Button();
 			this.cmbActivities = new System.Windows.Forms.ComboBox();
-			this.label1 = new System.Windows.Forms.Label();
+			this.lblActivities = new System.Windows.Forms.Label();
 			this.tabContainer = new System.Windows.Forms.TabControl();
 			this.tabCourseData = new System.Windows.Forms.TabPage();
 			this.grpRuntime = new System.Windows.Forms.GroupBox();
@@ -52,15 +52,15 @@ namespace ADL.SCORM.RTE.UI
 			this.prtActivityState = new System.Windows.Forms.PropertyGrid();
 			this.tabContentPackage = new System.Windows.Forms.TabPage();
 			this.grpManifest = new System.Windows.Forms.GroupBox();
-			this.prtblah = new System.Windows.Forms.PropertyGrid();
+			this.prtSequencing = new System.Windows.Forms.PropertyGrid();
 			this.prtDelivery = new System.Windows.Forms.PropertyGrid();
 			this.prtControlMode = new System.Windows.Forms.PropertyGrid();
 			this.runtimeDataTabs = new System.Windows.Forms.TabControl();
 			this.tabStored = new System.Windows.Forms.TabPage();
 			this.prtData = new System.Windows.Forms.PropertyGrid();
-			this.tabCommited = new System.Windows.Forms.TabPage();
-			this.propertyGrid1 = new System.Windows.Forms.PropertyGrid();
-			this.panel1.SuspendLayout();
+			this.tabAttempt = new System.Windows.Forms.TabPage();
+			this.prtAttemptData = new System.Windows.Forms.PropertyGrid();
+			this.pnlTop.SuspendLayout();
 			this.tabContainer.SuspendLayout();
 			this.tabCourseData.SuspendLayout();
 			this.grpRuntime.SuspendLayout();
@@ -69,29 +69,29 @@ namespace ADL.SCORM.RTE.UI
 			this.grpManifest.SuspendLayout();
 			this.runtimeDataTabs.SuspendLayout();
 			this.tabStored.SuspendLayout();
-			this.tabCommited.SuspendLayout();
+			this.tabAttempt.SuspendLayout();
 			this.SuspendLayout();
 			// 
-			// panel1
+			// pnlTop
 			// 
-			this.panel1.Controls.Add(this.button1);
-			this.panel1.Controls.Add(this.cmbActivities);
-			this.panel1.Controls.Add(this.label1);
-			this.panel1.Dock = System.Windows.Forms.DockStyle.Top;
-			this.panel1.Location = new System.Drawing.Point(0, 0);
-			this.panel1.Name = "panel1";
-			this.panel1.Size = new System.Drawing.Size(755, 35);
-			this.panel1.TabIndex = 0;
+			this.pnlTop.Controls.Add(this.btnClose);
+			this.pnlTop.Controls.Add(this.cmbActivities);
+			this.pnlTop.Controls.Add(this.lblActivities);
+			this.pnlTop.Dock = System.Windows.Forms.DockStyle.Top;
+			this.pnlTop.Location = new System.Drawing.Point(0, 0);
+			this.pnlTop.Name = "pnlTop";
+			this.pnlTop.Size = new System.Drawing.Size(755, 35);
+			this.pnlTop.TabIndex = 0;
 			// 
-			// button1
+			// btnClose
 			// 
-			this.button1.Location = new System.Drawing.Point(659, 7);
-			this.button1.Name = "button1";
-			this.button1.Size = new System.Drawing.Size(75, 23);
-			this.button1.TabIndex = 10;
-			this.button1.Text = "Close";
-			this.button1.UseVisualStyleBackColor = true;
-			this.button1.Click += new System.EventHandler(this.button1_Click);
+			this.btnClose.Location = new System.Drawing.Point(659, 7);
+			this.btnClose.Name = "btnClose";
+			this.btnClose.Size = new System.Drawing.Size(75, 23);
+			this.btnClose.TabIndex = 10;
+			this.btnClose.Text = "Close";
+			this.btnClose.UseVisualStyleBackColor = true;
+			this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
 			// 
 			// cmbActivities
 			// 
@@ -103,15 +103,15 @@ namespace ADL.SCORM.RTE.UI
 			this.cmbActivities.TabIndex = 8;
 			this.cmbActivities.SelectedIndexChanged += new System.EventHandler(this.cmbActivities_SelectedIndexChanged);
 			// 
-			// label1
+			// lblActivities
 			// 
-			this.label1.AutoSize = true;
-			this.label1.Location = new System.Drawing.Point(11, 12);
-			this.label1.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-			this.label1.Name = "label1";
-			this.label1.Size = new System.Drawing.Size(49, 13);
-			this.label1.TabIndex = 9;
-			this.label1.Text = "Activities";
+			this.lblActivities.AutoSize = true;
+			this.lblActivities.Location = new System.Drawing.Point(11, 12);
+			this.lblActivities.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+			this.lblActivities.Name = "lblActivities";
+			this.lblActivities.Size = new System.Drawing.Size(49, 13);
+			this.lblActivities.TabIndex = 9;
+			this.lblActivities.Text = "Activities";
 			// 
 			// tabContainer
 			// 
@@ -214,7 +214,7 @@ namespace ADL.SCORM.RTE.UI
 			// 
 			// grpManifest
 			// 
-			this.grpManifest.Controls.Add(this.prtblah);
+			this.grpManifest.Controls.Add(this.prtSequencing);
 			this.grpManifest.Controls.Add(this.prtDelivery);
 			this.grpManifest.Controls.Add(this.prtControlMode);
 			this.grpManifest.Dock = System.Windows.Forms.DockStyle.Fill;
@@ -227,15 +227,15 @@ namespace ADL.SCORM.RTE.UI
 			this.grpManifest.TabStop = false;
 			this.grpManifest.Text = "Manifest Data";
 			// 
-			// prtblah
+			// prtSequencing
 			// 
-			this.prtblah.Anchor = System.Windows.Forms.AnchorStyles.None;
-			this.prtblah.HelpVisible = false;
-			this.prtblah.Location = new System.Drawing.Point(449, 151);
-			this.prtblah.Name = "prtblah";
-			this.prtblah.Size = new System.Drawing.Size(151, 169);
-			this.prtblah.TabIndex = 6;
-			this.prtblah.ToolbarVisible = false;
+			this.prtSequencing.Anchor = System.Windows.Forms.AnchorStyles.None;
+			this.prtSequencing.HelpVisible = false;
+			this.prtSequencing.Location = new System.Drawing.Point(449, 151);
+			this.prtSequencing.Name = "prtSequencing";
+			this.prtSequencing.Size = new System.Drawing.Size(151, 169);
+			this.prtSequencing.TabIndex = 6;
+			this.prtSequencing.ToolbarVisible = false;
 			// 
 			// prtDelivery
 			// 
@@ -260,7 +260,7 @@ namespace ADL.SCORM.RTE.UI
 			// runtimeDataTabs
 			// 
 			this.runtimeDataTabs.Controls.Add(this.tabStored);
-			this.runtimeDataTabs.Controls.Add(this.tabCommited);
+			this.runtimeDataTabs.Controls.Add(this.tabAttempt);
 			this.runtimeDataTabs.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.runtimeDataTabs.Location = new System.Drawing.Point(3, 16);
 			this.runtimeDataTabs.Name = "runtimeDataTabs";
@@ -289,26 +289,26 @@ namespace ADL.SCORM.RTE.UI
 			this.prtData.TabIndex = 1;
 			this.prtData.ToolbarVisible = false;
 			// 
-			// tabCommited
+			// tabAttempt
 			// 
-			this.tabCommited.Controls.Add(this.propertyGrid1);
-			this.tabCommited.Location = new System.Drawing.Point(4, 22);
-			this.tabCommited.Name = "tabCommited";
-			this.tabCommited.Padding = new System.Windows.Forms.Padding(3);
-			this.tabCommited.Size = new System.Drawing.Size(358, 414);
-			this.tabCommited.TabIndex = 1;
-			this.tabCommited.Text = "Attempt Data Set";
-			this.tabCommited.UseVisualStyleBackColor = true;
+			this.tabAttempt.Controls.Add(this.prtAttemptData);
+			this.tabAttempt.Location = new System.Drawing.Point(4, 22);
+			this.tabAttempt.Name = "tabAttempt";
+			this.tabAttempt.Padding = new System.Windows.Forms.Padding(3);
+			this.tabAttempt.Size = new System.Drawing.Size(358, 414);
+			this.tabAttempt.TabIndex = 1;
+			this.tabAttempt.Text = "Attempt Data Set";
+			this.tabAttempt.UseVisualStyleBackColor = true;
 			// 
-			// propertyGrid1
+			// prtAttemptData
 			// 
-			this.propertyGrid1.Dock = System.Windows.Forms.DockStyle.Fill;
-			this.propertyGrid1.HelpVisible = false;
-			this.propertyGrid1.Location = new System.Drawing.Point(3, 3);
-			this.propertyGrid1.Name = "propertyGrid1";
-			this.propertyGrid1.Size = new System.Drawing.Size(352, 408);
-			this.propertyGrid1.TabIndex = 2;
-			this.propertyGrid1.ToolbarVisible = false;
+			this.prtAttemptData.Dock = System.Windows.Forms.DockStyle.Fill;
+			this.prtAttemptData.HelpVisible = false;
+			this.prtAttemptData.Location = new System.Drawing.Point(3, 3);
+			this.prtAttemptData.Name = "prtAttemptData";
+			this.prtAttemptData.Size = new System.Drawing.Size(352, 408);
+			this.prtAttemptData.TabIndex = 2;
+			this.prtAttemptData.ToolbarVisible = false;
 			// 
 			// CourseDataViewer
 			// 
@@ -317,7 +317,7 @@ namespace ADL.SCORM.RTE.UI
 			this.ClientSize = new System.Drawing.Size(755, 526);
 			this.ControlBox = false;
 			this.Controls.Add(this.tabContainer);
-			this.Controls.Add(this.panel1);
+			this.Controls.Add(this.pnlTop);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 			this.MaximizeBox = false;
 			this.MinimizeBox = false;
@@ -326,8 +326,8 @@ namespace ADL.SCORM.RTE.UI
 			this.ShowInTaskbar = false;
 			this.SizeGripStyle = System.Windows.Forms.SizeGripStyle.Hide;
 			this.Text = "CourseDataViewer";
-			this.panel1.ResumeLayout(false);
-			this.panel1.PerformLayout();
+			this.pnlTop.ResumeLayout(false);
+			this.pnlTop.PerformLayout();
 			this.tabContainer.ResumeLayout(false);
 			this.tabCourseData.ResumeLayout(false);
 			this.grpRuntime.ResumeLayout(false);
@@ -336,7 +336,7 @@ namespace ADL.SCORM.RTE.UI
 			this.grpManifest.ResumeLayout(false);
 			this.runtimeDataTabs.ResumeLayout(false);
 			this.tabStored.ResumeLayout(false);
-			this.tabCommited.ResumeLayout(false);
+			this.tabAttempt.ResumeLayout(false);
 			this.ResumeLayout(false);
 
 		}
@@ -420,9 +420,9 @@ namespace ADL.SCORM.RTE.UI
 
 			// Only the current activity has live attempt data; for any other pick the attempt grid
 			// is cleared to empty.
-			RuntimeDataModel commitedData = null; 
+			RuntimeDataModel attemptData = null; 
 			if (activity == pHost.CurrentActivity)
-				commitedData = pHost.AttemptRuntimeData as RuntimeDataModel;
+				attemptData = pHost.AttemptRuntimeData as RuntimeDataModel;
 
 			ActivityState activityState = CourseDataManager.GetActivityStateData(pHost.CourseDataManager, activity);
 			ActivityProgress activityProgress = CourseDataManager.GetActivityProgressData(pHost.CourseDataManager, activity);
@@ -430,7 +430,7 @@ namespace ADL.SCORM.RTE.UI
 			ObjectiveProgress[] objectiveProgress = CourseDataManager.GetObjectivesForActivity(pHost.CourseDataManager, activity);
 										
 			prtData.SelectedObject = runtimeData;
-			propertyGrid1.SelectedObject = commitedData;
+			prtAttemptData.SelectedObject = attemptData;
 			prtActivityState.SelectedObject = activityState;
 			prtActivityProgress.SelectedObject = activityProgress;
 			prtAttemptProgress.SelectedObject = attemptProgress;			
@@ -442,12 +442,12 @@ namespace ADL.SCORM.RTE.UI
 
 			// Grids for sequencing, control mode and delivery are cleared first, so an activity
 			// without them shows empty grids, not the previous activity's values.
-			prtblah.SelectedObject = null;
+			prtSequencing.SelectedObject = null;
 			prtControlMode.SelectedObject = null;
 			prtDelivery.SelectedObject = null;
 			if (sequencing != null) 
 			{
-				prtblah.SelectedObject = sequencing;
+				prtSequencing.SelectedObject = sequencing;
 				
 				ControlMode controlMode = sequencing.ControlMode;
 				if (controlMode != null)
@@ -474,7 +474,7 @@ namespace ADL.SCORM.RTE.UI
 		/// <summary>
 		/// Only hides the form, so its state and host stay for the next show.
 		/// </summary>
-		private void button1_Click(object sender, System.EventArgs e)
+		private void btnClose_Click(object sender, System.EventArgs e)
 		{
 			Hide();
 		}
