@@ -29,9 +29,9 @@ namespace rtehost
 		private System.Windows.Forms.ToolStripButton tsbContinue;
 		private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
 		private System.Windows.Forms.ToolStripButton tsbPrevious;
-		private System.Windows.Forms.MenuStrip menuStrip1;
+		private System.Windows.Forms.MenuStrip mnsMain;
 		private System.Windows.Forms.ToolStripMenuItem mnuFile;
-		private System.Windows.Forms.ToolStripMenuItem toolsToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem mnuTools;
 		private System.Windows.Forms.ToolStripMenuItem mnuAbout;
 		private System.Windows.Forms.ToolStripMenuItem mnuOpenCourse;
 		private System.Windows.Forms.ToolStripMenuItem mnuApiLog;
@@ -82,13 +82,13 @@ namespace rtehost
 			this.tsbContinue = new System.Windows.Forms.ToolStripButton();
 			this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
 			this.tsbPrevious = new System.Windows.Forms.ToolStripButton();
-			this.menuStrip1 = new System.Windows.Forms.MenuStrip();
+			this.mnsMain = new System.Windows.Forms.MenuStrip();
 			this.mnuFile = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnuOpenCourse = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnuClose = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator4 = new System.Windows.Forms.ToolStripSeparator();
 			this.mnuExit = new System.Windows.Forms.ToolStripMenuItem();
-			this.toolsToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+			this.mnuTools = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnuApiLog = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnuSequencerLog = new System.Windows.Forms.ToolStripMenuItem();
 			this.mnuData = new System.Windows.Forms.ToolStripMenuItem();
@@ -104,7 +104,7 @@ namespace rtehost
 			this.tscMain.SuspendLayout();
 			this.splMain.SuspendLayout();
 			this.tlsMain.SuspendLayout();
-			this.menuStrip1.SuspendLayout();
+			this.mnsMain.SuspendLayout();
 			this.SuspendLayout();
 			// 
 			// toolStripSeparator6
@@ -249,19 +249,19 @@ namespace rtehost
 			this.tsbPrevious.Text = "Previous Activity";
 			this.tsbPrevious.Click += new System.EventHandler(this.tsbPrevious_Click);
 			// 
-			// menuStrip1
+			// mnsMain
 			// 
-			this.menuStrip1.Dock = System.Windows.Forms.DockStyle.Top;
-			this.menuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.mnsMain.Dock = System.Windows.Forms.DockStyle.Top;
+			this.mnsMain.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuFile,
-            this.toolsToolStripMenuItem,
+            this.mnuTools,
             this.mnuAbout,
             this.tstLearnerName});
-			this.menuStrip1.Location = new System.Drawing.Point(0, 0);
-			this.menuStrip1.Name = "menuStrip1";
-			this.menuStrip1.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
-			this.menuStrip1.Size = new System.Drawing.Size(1095, 25);
-			this.menuStrip1.TabIndex = 5;
+			this.mnsMain.Location = new System.Drawing.Point(0, 0);
+			this.mnsMain.Name = "mnsMain";
+			this.mnsMain.RenderMode = System.Windows.Forms.ToolStripRenderMode.System;
+			this.mnsMain.Size = new System.Drawing.Size(1095, 25);
+			this.mnsMain.TabIndex = 5;
 			// 
 			// mnuFile
 			// 
@@ -300,17 +300,17 @@ namespace rtehost
 			this.mnuExit.Text = "Exit";
 			this.mnuExit.Click += new System.EventHandler(this.mnuExit_Click);
 			// 
-			// toolsToolStripMenuItem
+			// mnuTools
 			// 
-			this.toolsToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+			this.mnuTools.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.mnuApiLog,
             this.mnuSequencerLog,
             this.mnuData,
             this.toolStripSeperator5,
             this.mnuPreferences});
-			this.toolsToolStripMenuItem.Name = "toolsToolStripMenuItem";
-			this.toolsToolStripMenuItem.Size = new System.Drawing.Size(48, 21);
-			this.toolsToolStripMenuItem.Text = "Tools";
+			this.mnuTools.Name = "mnuTools";
+			this.mnuTools.Size = new System.Drawing.Size(48, 21);
+			this.mnuTools.Text = "Tools";
 			// 
 			// mnuApiLog
 			// 
@@ -382,8 +382,8 @@ namespace rtehost
 			this.ClientSize = new System.Drawing.Size(1095, 689);
 			this.Controls.Add(this.tscMain);
 			this.Controls.Add(this.statusStrip);
-			this.Controls.Add(this.menuStrip1);
-			this.MainMenuStrip = this.menuStrip1;
+			this.Controls.Add(this.mnsMain);
+			this.MainMenuStrip = this.mnsMain;
 			this.Margin = new System.Windows.Forms.Padding(4);
 			this.Name = "HostForm";
 			this.statusStrip.ResumeLayout(false);
@@ -396,8 +396,8 @@ namespace rtehost
 			this.splMain.ResumeLayout(false);
 			this.tlsMain.ResumeLayout(false);
 			this.tlsMain.PerformLayout();
-			this.menuStrip1.ResumeLayout(false);
-			this.menuStrip1.PerformLayout();
+			this.mnsMain.ResumeLayout(false);
+			this.mnsMain.PerformLayout();
 			this.ResumeLayout(false);
 			this.PerformLayout();
 
@@ -435,10 +435,7 @@ namespace rtehost
 			{
 				this.tstLearnerName.Text = this.rteHost.LearnerName.NonLocalizedString;
 				this.lblLearnerId.Text = this.rteHost.LearnerId.ToString();
-				// The initial text uses the same spelling that
-				// ApiStateChangeEventArgs.ComSessionState.ToString writes later in
-				// rteHost_ApiComSessionStateChanged.
-				this.lblApiComState.Text = "NotInitialized"; // ApiSessionState.NotInitialized
+				this.lblApiComState.Text = ApiSessionState.NotInitialized.ToString();
 				this.pApiLog = new ApiLog();
 				this.pCourseDataViewer = new CourseDataViewer(this.rteHost);
 
@@ -1020,11 +1017,7 @@ namespace rtehost
 		}
 		public event EventHandler<LearnerPreferencesChangedEventArgs> LearnerPreferencesChanged;
 
-		/// <summary>
-		/// This overload shares the name OnLearnerDetailsChanged but raises
-		/// LearnerPreferencesChanged. The argument type selects which event is raised.
-		/// </summary>
-		protected void OnLearnerDetailsChanged(LearnerPreferencesChangedEventArgs args)
+		protected void OnLearnerPreferencesChanged(LearnerPreferencesChangedEventArgs args)
 		{
 			if (LearnerPreferencesChanged != null)
 			{

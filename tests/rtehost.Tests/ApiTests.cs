@@ -13,7 +13,7 @@ namespace rtehost.Tests
 		{
 			using (Host host = new Host())
 			{
-				host.Item("menuStrip1", "tstLearnerName").Text = "Pat";
+				host.Item("mnsMain", "tstLearnerName").Text = "Pat";
 				string learnerId = host.Item("statusStrip", "lblLearnerId").Text;
 				host.Rte.OpenImsManifest(Host.CoursePath);
 				ScormApi api = host.Api;
@@ -130,7 +130,7 @@ namespace rtehost.Tests
 			{
 				ToolStripItem label = host.Item("statusStrip", "lblLearnerId");
 				string firstId = label.Text;
-				host.Item("menuStrip1", "tstLearnerName").Text = "Kim";
+				host.Item("mnsMain", "tstLearnerName").Text = "Kim";
 				Assert.NotEqual(firstId, label.Text);
 				Assert.StartsWith("JADL", label.Text);
 				Assert.Equal(label.Text, host.Rte.LearnerId.ToString());

@@ -71,7 +71,7 @@ namespace rtehost.Tests
 		/// </summary>
 		public void Tools(string name)
 		{
-			((ToolStripMenuItem)this.Item("menuStrip1", "toolsToolStripMenuItem")).DropDownItems[name].PerformClick();
+			((ToolStripMenuItem)this.Item("mnsMain", "mnuTools")).DropDownItems[name].PerformClick();
 		}
 
 		/// <summary>

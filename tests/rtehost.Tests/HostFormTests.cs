@@ -14,7 +14,7 @@ namespace rtehost.Tests
 			using (Host host = new Host())
 			{
 				Assert.Equal("ADL-SCORM Runtime Environment Host", host.Form.Text);
-				Assert.Equal(host.Rte.LearnerName.NonLocalizedString, host.Item("menuStrip1", "tstLearnerName").Text);
+				Assert.Equal(host.Rte.LearnerName.NonLocalizedString, host.Item("mnsMain", "tstLearnerName").Text);
 				Assert.StartsWith("JADL", host.Item("statusStrip", "lblLearnerId").Text);
 				Assert.Equal(host.Rte.LearnerId.ToString(), host.Item("statusStrip", "lblLearnerId").Text);
 				Assert.Equal("NotInitialized", host.ApiState);
@@ -37,7 +37,7 @@ namespace rtehost.Tests
 
 				Assert.Equal(new[] { "begun", "loaded", "session SCO1", "content" }, events);
 				Assert.Equal("ADL-SCORM Runtime Environment Host - SCO 1", host.Form.Text);
-				Assert.False(host.Item("menuStrip1", "tstLearnerName").Enabled);
+				Assert.False(host.Item("mnsMain", "tstLearnerName").Enabled);
 				Assert.True(host.Button("tsbContinue").Enabled);
 				Assert.False(host.Button("tsbPrevious").Enabled);
 				Assert.True(host.Button("tsbLeaveCourse").Enabled);
@@ -61,7 +61,7 @@ namespace rtehost.Tests
 				Assert.Equal("ADL-SCORM Runtime Environment Host", host.Form.Text);
 				Assert.Empty(host.Outline.Nodes);
 				Assert.False(host.Button("tsbContinue").Enabled || host.Button("tsbPrevious").Enabled || host.Button("tsbLeaveCourse").Enabled);
-				Assert.True(host.Item("menuStrip1", "tstLearnerName").Enabled);
+				Assert.True(host.Item("mnsMain", "tstLearnerName").Enabled);
 				Assert.Equal("NotInitialized", host.ApiState);
 			}
 		}
@@ -99,7 +99,7 @@ namespace rtehost.Tests
 				Assert.Equal(new[] { "Open Course" }, host.DialogTitles);
 				Assert.False(host.Rte.IsDomLoaded);
 				Assert.Empty(host.Outline.Nodes);
-				Assert.True(host.Item("menuStrip1", "tstLearnerName").Enabled);
+				Assert.True(host.Item("mnsMain", "tstLearnerName").Enabled);
 				Assert.False(host.Button("tsbLeaveCourse").Enabled);
 			}
 		}
