@@ -19,18 +19,18 @@ namespace rtehost
     /// </summary>
     private void InitializeComponent()
     {
-      this.eventLogViewer1 = new EventLogViewer();
+      this.eventLogViewer = new EventLogViewer();
       this.btnClose = new Button();
       this.SuspendLayout();
       // 
-      // eventLogViewer1
+      // eventLogViewer
       // 
-      this.eventLogViewer1.Dock = DockStyle.Fill;
-      this.eventLogViewer1.Level = ADL.Diagnostics.EventLogLevel.Off;
-      this.eventLogViewer1.Location = new System.Drawing.Point(0, 0);
-      this.eventLogViewer1.Name = "eventLogViewer1";
-      this.eventLogViewer1.Size = new System.Drawing.Size(437, 264);
-      this.eventLogViewer1.TabIndex = 0;
+      this.eventLogViewer.Dock = DockStyle.Fill;
+      this.eventLogViewer.Level = ADL.Diagnostics.EventLogLevel.Off;
+      this.eventLogViewer.Location = new System.Drawing.Point(0, 0);
+      this.eventLogViewer.Name = "eventLogViewer";
+      this.eventLogViewer.Size = new System.Drawing.Size(437, 264);
+      this.eventLogViewer.TabIndex = 0;
 			// 
 			// btnClose
 			// 
@@ -47,7 +47,7 @@ namespace rtehost
 			this.ClientSize = new System.Drawing.Size(437, 264);
 			this.ControlBox = false;
 			this.Controls.Add(this.btnClose);
-			this.Controls.Add(this.eventLogViewer1);
+			this.Controls.Add(this.eventLogViewer);
 			this.Name = "ApiLog";
 			this.ShowIcon = false;
 			this.Text = "Api Log";
@@ -56,7 +56,7 @@ namespace rtehost
 
     #endregion
 
-    private EventLogViewer eventLogViewer1;
+    private EventLogViewer eventLogViewer;
     private Button btnClose;
 
 		private void btnClose_Click(object sender, System.EventArgs e)

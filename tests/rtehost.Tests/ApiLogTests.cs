@@ -19,7 +19,7 @@ namespace rtehost.Tests
 				host.Tools("mnuApiLog");
 				Form log = host.Owned<ApiLog>();
 
-				Control viewer = log.Controls.Find("eventLogViewer1", false)[0];
+				Control viewer = log.Controls.Find("eventLogViewer", false)[0];
 				ComboBox level = Find<ComboBox>(viewer);
 				ListView list = Find<ListView>(viewer);
 				CheckBox show = Find<CheckBox>(viewer);
